@@ -327,4 +327,17 @@ class DrawPane
         Point pane = new Point(xPane, yPane);
         return pane;
     }
+
+    /// <summary>
+    /// The inverse of MapToPane: the font point, rounded to whole units, at a point of the pane.
+    /// </summary>
+    public static Point MapToFont(Point panePoint)
+    {
+        int paneHeight = MainProgram.myFontFactory.bigPane.Height;
+        double margin = paneHeight / 20;
+        double scale = FontToPaneScale();
+        int x = (int)Math.Round((panePoint.X - margin) / scale);
+        int y = (int)Math.Round((paneHeight - margin - panePoint.Y) / scale);
+        return new Point(x, y);
+    }
 }

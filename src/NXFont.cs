@@ -120,7 +120,7 @@ public class NXFont
         if (c == 33) { result = "exclam"; return result; }
         if (c == 34) { result = "quotedbl"; return result; }
         if (c == 35) { result = "numbersign"; return result; }
-        if (c == 36) { result = "numbersign"; return result; }
+        if (c == 36) { result = "dollar"; return result; }
         if (c == 37) { result = "percent"; return result; }
         if (c == 38) { result = "ampersand"; return result; }
         if (c == 39) { result = "quoteright"; return result; }

@@ -79,6 +79,10 @@ namespace FontFactory
         public Font theTrueTypeFont = null;
         public double Thickness = 0.0;
         public int strokeIndex;
+        /// <summary>
+        /// Shows the pointer position over bigPane, in font units.
+        /// </summary>
+        private ReadOut readOut = new ReadOut();
 
         protected override void Dispose(bool disposing)
         {
@@ -157,6 +161,8 @@ namespace FontFactory
             this.bigPane.TabIndex = 0;
             this.bigPane.DragDrop += new System.Windows.Forms.DragEventHandler(this.bigPane_DragDrop);
             this.bigPane.Paint += new System.Windows.Forms.PaintEventHandler(this.panel_Paint);
+            this.bigPane.MouseLeave += new System.EventHandler(this.bigPane_MouseLeave);
+            this.bigPane.MouseMove += new System.Windows.Forms.MouseEventHandler(this.bigPane_MouseMove);
             // 
             // characterInfo
             // 
@@ -813,6 +819,29 @@ namespace FontFactory
             string path = (string)e.Data.GetData("string");
         }
 
+        /// <summary>
+        /// The read-out follows the pointer just below and right of it, and only while a font is
+        /// open.
+        /// </summary>
+        private void bigPane_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            if (theFont == null)
+            {
+                readOut.Hide();
+                return;
+            }
+            Point fontPoint = DrawPane.MapToFont(e.Location);
+            readOut.Coords.Text = fontPoint.X + ", " + fontPoint.Y;
+            Point screenPoint = bigPane.PointToScreen(e.Location);
+            readOut.Location = new Point(screenPoint.X + 16, screenPoint.Y + 16);
+            readOut.Show();
+        }
+
+        private void bigPane_MouseLeave(object sender, System.EventArgs e)
+        {
+            readOut.Hide();
+        }
+
         private void infoLargeCharacters_Click(object sender, System.EventArgs e)
         {
             Info.LargeCharacters();
@@ -945,7 +974,7 @@ namespace FontFactory
 
         private void editFontProperties_Click(object sender, System.EventArgs e)
         {
-            EditFontDialog EditFontDialog = new EditFontDialog();
+            FontPropertiesDialog EditFontDialog = new FontPropertiesDialog();
             EditFontDialog.Left = MainProgram.myFontFactory.Left - 35;
             EditFontDialog.Top = MainProgram.myFontFactory.Top + 50;
             EditFontDialog.Show();

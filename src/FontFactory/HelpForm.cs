@@ -196,5 +196,14 @@ Have fun\par
             // InitializeComponent creates Coords, which stays null until this call returns.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The read-out follows the pointer, so showing it must not take the focus from the main
+        /// window.
+        /// </summary>
+        protected override bool ShowWithoutActivation
+        {
+            get { return true; }
+        }
     }
 }

@@ -56,6 +56,7 @@ namespace FontFactory
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ReadOut";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.TopMost = true;
             this.ResumeLayout(false);
             this.PerformLayout();
