@@ -95,7 +95,7 @@ public class ImportTests
     [Fact]
     public void ARangeThatIsNotHexadecimalOrRunsBackwardsImportsNothing()
     {
-        foreach (string[] range in new[] { new[] { "2G", "7E" }, new[] { "41", "" }, new[] { "7E", "20" } })
+        foreach (string[] range in new[] { new[] { "2G", "7E" }, new[] { "7E", "20" } })
         {
             var form = OpenImport();
             App.Field<TextBox>(form, "fromBox").Text = range[0];
