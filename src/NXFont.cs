@@ -292,13 +292,16 @@ public class NXFont
         return isBad;
     }
 
+    /// <summary>
+    /// Null when GoodTokens finds the file corrupted, once its message has been shown.
+    /// </summary>
     public static NXFont BuildNXFont(string pathName)
     {
         System.Text.StringBuilder s = GetTextFile(pathName);
         string[] tokens = GetTokens(s);
         int N = tokens.Length;
 
-        GoodTokens(tokens);
+        if (GoodTokens(tokens)) { return null; }
 
         // Get number of characters
         int numChars = 0;

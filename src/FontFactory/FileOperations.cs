@@ -29,25 +29,28 @@ namespace FontFactory
             //  Create a new NX font if the existing file is an fnt file
             if (extension == ".fnt")
             {
+                NXFont fntFont = NXFont.BuildNXFont(path);
+                // A corrupted file gives null once its message is shown: the open font stays.
+                if (fntFont == null) { return; }
                 myFontFactory.theFontFileType = FontFactory.FontFileType.FNT;
-                myFontFactory.theFont = NXFont.BuildNXFont(path);
+                myFontFactory.theFont = fntFont;
             }
 
             //  Convert a current fnx file to an fnt file and create a new NX font from it
             if (extension == ".fnx")
             {
-                myFontFactory.theFontFileType = FontFactory.FontFileType.FNX;
                 // The compiler's output is found by swapping the input's extension, so it runs on
                 // a temporary copy. That keeps the generated .fnt out of the user's folder.
                 string tempFnxPath = CreateTempFnxFile();
                 System.IO.File.Copy(path, tempFnxPath, true);
                 string tempFntPath = "";
+                NXFont fnxFont;
                 try
                 {
                     // An exception from either the conversion or the parse is reported under the
                     // UgfontcNotFound code.
                     tempFntPath = ConvertFnxToFnt(tempFnxPath);
-                    myFontFactory.theFont = NXFont.BuildNXFont(tempFntPath);
+                    fnxFont = NXFont.BuildNXFont(tempFntPath);
                 }
                 catch
                 {
@@ -61,6 +64,9 @@ namespace FontFactory
                 System.IO.File.SetAttributes(tempFnxPath, System.IO.FileAttributes.Normal);
                 System.IO.File.Delete(tempFnxPath);
                 System.IO.File.Delete(tempFntPath);
+                if (fnxFont == null) { return; }
+                myFontFactory.theFontFileType = FontFactory.FontFileType.FNX;
+                myFontFactory.theFont = fnxFont;
             }
             
             // FileSave later picks its writer from this path's extension, so a font is saved back
@@ -74,7 +80,9 @@ namespace FontFactory
 
             myFontFactory.baseFont = NXFont.Copy(myFontFactory.theFont);
 
-            // The scroll range ends at the last valid character index.
+            // The scroll range ends at the last valid character index. Mono's TrackBar keeps a
+            // Value above a lowered Maximum, so the font starts at its first character.
+            myFontFactory.CharacterIndex = 0;
             myFontFactory.characterScroll.Maximum = myFontFactory.theFont.Characters.Length - 1;
 
             myFontFactory.fontInfo.Invalidate();
@@ -384,9 +392,9 @@ namespace FontFactory
             b.Append("FitToEm: 1" + line);
             b.Append("WinInfo: 16 16 10" + line + line);
             int n = font.Characters.Length;
-            // Both numbers are the array length. For example, 96 characters give "BeginChars: 96
-            // 96".
-            b.Append("BeginChars: " + n + " " + n + line);
+            // The first number is the count of encoding slots, 256 for AdobeStandard; the second is
+            // the number of characters. For example, 96 characters give "BeginChars: 256 96".
+            b.Append("BeginChars: 256 " + n + line);
             foreach (NXCharacter character in font.Characters)
             {
                 string characterString = NXCharacter.GetSfdString(character, font);

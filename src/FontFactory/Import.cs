@@ -49,7 +49,8 @@ namespace FontFactory
       // any editing or thickening operations.
       // This replaces (if it exists) any old base font.
       ff.baseFont = NXFont.Copy(ff.theFont);
-      // Reset the view size for any characters above index 0
+      // Reset the view size for any characters above index 0, starting at the first character
+      ff.CharacterIndex = 0;
       ff.characterScroll.Maximum = ff.theFont.Characters.Length-1;
       // Refresh the views
       ff.fontInfo.Invalidate();

@@ -88,7 +88,7 @@ public class MainWindowTests
         App.Answer(Path.Combine(folder, "Out.sfd"), () => ff.fileSaveAsItem.PerformClick());
         string sfd = File.ReadAllText(Path.Combine(folder, "Out.sfd"));
         Assert.Contains("FontName: Out\n", sfd);
-        Assert.Contains("BeginChars: 5 5\n", sfd);
+        Assert.Contains("BeginChars: 256 5\n", sfd);
         Assert.Contains("StartChar: dollar\nEncoding: 36 36\nWidth: 799\nFore\n" +
             "599  599  m 1\n199  599  l 1\n199  399  l 1\n599  399  l 1\n599  199  l 1\n199  199  l 1\n399  0  m 1\n399  800  l 1\n" +
             "EndSplineSet\nEndChar\n", sfd);
@@ -331,14 +331,33 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void AnFntWithoutTheClosingDollarIsReportedAndStillOpens()
+    public void AnFntCutShortInsideAStrokeIsReportedAndTheOpenFontStays()
     {
-        var ff = App.Start();
-        string path = App.CopyOf("NoDollar.fnt", File.ReadAllText(App.CopyOf("Test.fnt")).Replace("$,\n", ""));
+        var ff = App.OpenTestFont();
+        NXFont open = ff.theFont;
+        string title = ff.Text, savePath = ff.theSavePath;
+        string text = File.ReadAllText(savePath);
+        string path = App.CopyOf("Short.fnt", text.Substring(0, text.IndexOf("12,\n  LD, 11")));
         var messages = App.Answer(path, () => ff.fileOpenItem.PerformClick());
         Assert.Single(messages);
         Assert.Contains("should\nbe a dollar sign followed by a comma", messages[0]);
-        Assert.Equal(5, ff.theFont.Characters.Length);
+        Assert.Same(open, ff.theFont);
+        Assert.Equal(new[] { title, savePath }, new[] { ff.Text, ff.theSavePath });
+        Assert.Equal(UIState.FileIsOpen, UIControl.UIState);
+    }
+
+    [Fact]
+    public void AFontOpenedAfterTheLastCharacterOfAnotherStartsAtItsFirst()
+    {
+        var ff = App.OpenTestFont();
+        ff.CharacterIndex = 4;
+        string text = File.ReadAllText(ff.theSavePath);
+        string path = App.CopyOf("One.fnt", text.Substring(0, text.IndexOf("CHAR, 'I'")) + "$,\n");
+        Assert.Empty(App.Answer(path, () => ff.fileOpenItem.PerformClick()));
+        Assert.Equal(0, ff.CharacterIndex);
+        ff.bigPane.Refresh();
+        ff.characterInfo.Refresh();
+        Assert.Contains("Character Number:     1\nCHAR field:           A", ff.characterInfo.Text);
     }
 
     [Fact]
