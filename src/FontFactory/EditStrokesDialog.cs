@@ -634,9 +634,10 @@ namespace FontFactory
 
             NXCharacter enterChar = mff.theFont.Characters[charIndex];
             enterChar.Strokes = this.DeleteStroke(enterChar.Strokes, strokeIndex);
-            // Deleting the last stroke lowers Maximum below Value; the control then pulls Value
-            // down, which fires the index handler and reloads the fields.
+            // Deleting the last stroke lowers Maximum below Value and the control pulls Value
+            // down; either way the fields are reloaded from the stroke now at the index.
             strokeIndexUpDown.Maximum = enterChar.Strokes.Length - 1;
+            strokeIndexUpDown_ValueChanged(sender, e);
 
             mff.bigPane.Invalidate();
             mff.characterInfo.Invalidate();

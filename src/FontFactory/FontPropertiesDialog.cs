@@ -23,6 +23,16 @@ namespace FontFactory
         private ComboBox widthTypeField;
         private Label SideBearing;
         private NumericUpDown sideBearingField;
+        private Label label8;
+        private Label label9;
+        private Label label10;
+        private Label label11;
+        private Label label12;
+        private NumericUpDown scaleXField;
+        private NumericUpDown scaleYField;
+        private NumericUpDown slantField;
+        private NumericUpDown moveXField;
+        private NumericUpDown moveYField;
         private FontFactory mff;
 
         protected override void Dispose(bool disposing)
@@ -50,12 +60,27 @@ namespace FontFactory
             this.widthTypeField = new System.Windows.Forms.ComboBox();
             this.SideBearing = new System.Windows.Forms.Label();
             this.sideBearingField = new System.Windows.Forms.NumericUpDown();
+            this.label8 = new System.Windows.Forms.Label();
+            this.label9 = new System.Windows.Forms.Label();
+            this.label10 = new System.Windows.Forms.Label();
+            this.label11 = new System.Windows.Forms.Label();
+            this.label12 = new System.Windows.Forms.Label();
+            this.scaleXField = new System.Windows.Forms.NumericUpDown();
+            this.scaleYField = new System.Windows.Forms.NumericUpDown();
+            this.slantField = new System.Windows.Forms.NumericUpDown();
+            this.moveXField = new System.Windows.Forms.NumericUpDown();
+            this.moveYField = new System.Windows.Forms.NumericUpDown();
             ((System.ComponentModel.ISupportInitialize)(this.widthField)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.descentField)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.xheightField)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.lineSpacingField)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.characterSpacingField)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.sideBearingField)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.scaleXField)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.scaleYField)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.slantField)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.moveXField)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.moveYField)).BeginInit();
             this.SuspendLayout();
             // 
             // label2
@@ -206,7 +231,7 @@ namespace FontFactory
             // 
             // OKButton
             // 
-            this.OKButton.Location = new System.Drawing.Point(116, 223);
+            this.OKButton.Location = new System.Drawing.Point(116, 368);
             this.OKButton.Name = "OKButton";
             this.OKButton.Size = new System.Drawing.Size(69, 27);
             this.OKButton.TabIndex = 15;
@@ -254,11 +279,189 @@ namespace FontFactory
             this.sideBearingField.TabIndex = 19;
             this.sideBearingField.ValueChanged += new System.EventHandler(this.sideBearingField_ValueChanged);
             // 
+            // label8
+            // 
+            this.label8.AutoSize = true;
+            this.label8.Location = new System.Drawing.Point(10, 220);
+            this.label8.Name = "label8";
+            this.label8.Size = new System.Drawing.Size(42, 13);
+            this.label8.TabIndex = 20;
+            this.label8.Text = "Scale X";
+            // 
+            // label9
+            // 
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(10, 249);
+            this.label9.Name = "label9";
+            this.label9.Size = new System.Drawing.Size(42, 13);
+            this.label9.TabIndex = 21;
+            this.label9.Text = "Scale Y";
+            // 
+            // label10
+            // 
+            this.label10.AutoSize = true;
+            this.label10.Location = new System.Drawing.Point(10, 278);
+            this.label10.Name = "label10";
+            this.label10.Size = new System.Drawing.Size(78, 13);
+            this.label10.TabIndex = 22;
+            this.label10.Text = "Slant (degrees)";
+            // 
+            // label11
+            // 
+            this.label11.AutoSize = true;
+            this.label11.Location = new System.Drawing.Point(10, 307);
+            this.label11.Name = "label11";
+            this.label11.Size = new System.Drawing.Size(41, 13);
+            this.label11.TabIndex = 23;
+            this.label11.Text = "Move X";
+            // 
+            // label12
+            // 
+            this.label12.AutoSize = true;
+            this.label12.Location = new System.Drawing.Point(10, 336);
+            this.label12.Name = "label12";
+            this.label12.Size = new System.Drawing.Size(41, 13);
+            this.label12.TabIndex = 24;
+            this.label12.Text = "Move Y";
+            // 
+            // scaleXField
+            // 
+            this.scaleXField.DecimalPlaces = 2;
+            this.scaleXField.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.scaleXField.Location = new System.Drawing.Point(113, 218);
+            this.scaleXField.Maximum = new decimal(new int[] {
+            10,
+            0,
+            0,
+            0});
+            this.scaleXField.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            131072});
+            this.scaleXField.Name = "scaleXField";
+            this.scaleXField.Size = new System.Drawing.Size(72, 20);
+            this.scaleXField.TabIndex = 25;
+            this.scaleXField.Value = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            // 
+            // scaleYField
+            // 
+            this.scaleYField.DecimalPlaces = 2;
+            this.scaleYField.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.scaleYField.Location = new System.Drawing.Point(113, 247);
+            this.scaleYField.Maximum = new decimal(new int[] {
+            10,
+            0,
+            0,
+            0});
+            this.scaleYField.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            131072});
+            this.scaleYField.Name = "scaleYField";
+            this.scaleYField.Size = new System.Drawing.Size(72, 20);
+            this.scaleYField.TabIndex = 26;
+            this.scaleYField.Value = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            // 
+            // slantField
+            // 
+            this.slantField.DecimalPlaces = 1;
+            this.slantField.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.slantField.Location = new System.Drawing.Point(113, 276);
+            this.slantField.Maximum = new decimal(new int[] {
+            45,
+            0,
+            0,
+            0});
+            this.slantField.Minimum = new decimal(new int[] {
+            45,
+            0,
+            0,
+            -2147483648});
+            this.slantField.Name = "slantField";
+            this.slantField.Size = new System.Drawing.Size(72, 20);
+            this.slantField.TabIndex = 27;
+            // 
+            // moveXField
+            // 
+            this.moveXField.Increment = new decimal(new int[] {
+            100,
+            0,
+            0,
+            0});
+            this.moveXField.Location = new System.Drawing.Point(113, 305);
+            this.moveXField.Maximum = new decimal(new int[] {
+            16000,
+            0,
+            0,
+            0});
+            this.moveXField.Minimum = new decimal(new int[] {
+            16000,
+            0,
+            0,
+            -2147483648});
+            this.moveXField.Name = "moveXField";
+            this.moveXField.Size = new System.Drawing.Size(72, 20);
+            this.moveXField.TabIndex = 28;
+            // 
+            // moveYField
+            // 
+            this.moveYField.Increment = new decimal(new int[] {
+            100,
+            0,
+            0,
+            0});
+            this.moveYField.Location = new System.Drawing.Point(113, 334);
+            this.moveYField.Maximum = new decimal(new int[] {
+            16000,
+            0,
+            0,
+            0});
+            this.moveYField.Minimum = new decimal(new int[] {
+            16000,
+            0,
+            0,
+            -2147483648});
+            this.moveYField.Name = "moveYField";
+            this.moveYField.Size = new System.Drawing.Size(72, 20);
+            this.moveYField.TabIndex = 29;
+            // 
             // FontPropertiesDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(197, 262);
+            this.ClientSize = new System.Drawing.Size(197, 407);
+            this.Controls.Add(this.moveYField);
+            this.Controls.Add(this.moveXField);
+            this.Controls.Add(this.slantField);
+            this.Controls.Add(this.scaleYField);
+            this.Controls.Add(this.scaleXField);
+            this.Controls.Add(this.label12);
+            this.Controls.Add(this.label11);
+            this.Controls.Add(this.label10);
+            this.Controls.Add(this.label9);
+            this.Controls.Add(this.label8);
             this.Controls.Add(this.sideBearingField);
             this.Controls.Add(this.SideBearing);
             this.Controls.Add(this.widthTypeField);
@@ -280,12 +483,18 @@ namespace FontFactory
             this.Text = "Font Properties";
             this.TopMost = true;
             this.Load += new System.EventHandler(this.FontProperties_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FontPropertiesDialog_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.widthField)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.descentField)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.xheightField)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.lineSpacingField)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.characterSpacingField)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.sideBearingField)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.scaleXField)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.scaleYField)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.slantField)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.moveXField)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.moveYField)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -316,6 +525,16 @@ namespace FontFactory
             descentField.Value = mff.theFont.Descent;
             lineSpacingField.Value = (decimal)mff.theFont.LineSpacing;
             characterSpacingField.Value = (decimal)mff.theFont.CharacterSpacing;
+            // The font must stay in place while the dialog is open.
+            UIControl.UIState = UIState.EditingFont;
+        }
+
+        /// <summary>
+        /// Closing by any route returns the main window to FileIsOpen.
+        /// </summary>
+        private void FontPropertiesDialog_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            UIControl.UIState = UIState.FileIsOpen;
         }
 
         private void widthTypeField_SelectedIndexChanged(object sender, EventArgs e)
@@ -376,6 +595,8 @@ namespace FontFactory
             for (int i = 0; i < n; i++)
             {
                 NXCharacter ch = font.Characters[i];
+                // A character with no strokes has no box, so it keeps its width.
+                if (ch.Strokes.Length == 0) continue;
                 // see where the character is
                 Point[] box = NXCharacter.GetCharacterBox(ch);
                 int left = box[0].X;
@@ -433,13 +654,25 @@ namespace FontFactory
         }
 
         /// <summary>
-        /// Every field applies its change to the font as soon as it is edited. OK only repaints and
-        /// closes, and nothing is reverted.
+        /// The fields above the transformation apply their change to the font as soon as they are
+        /// edited, and nothing is reverted. OK applies the transformation to every character, unless
+        /// its fields are at their starts, then repaints and closes.
         /// </summary>
         private void OKButton_Click(object sender, EventArgs e)
         {
+            Transform t = new Transform(mff.theFont);
+            t.ScaleX = (double)scaleXField.Value;
+            t.ScaleY = (double)scaleYField.Value;
+            t.SlantX = (double)slantField.Value;
+            t.MoveX = (double)moveXField.Value;
+            t.MoveY = (double)moveYField.Value;
+            // Each width follows the horizontal scale.
+            t.WidthFactor = t.ScaleX;
+            if (t.ScaleX != 1 || t.ScaleY != 1 || t.SlantX != 0 || t.MoveX != 0 || t.MoveY != 0)
+                mff.theFont = Transform.TransformFont(mff.theFont, t);
             mff.bigPane.Invalidate();
             mff.fontInfo.Invalidate();
+            mff.characterInfo.Invalidate();
             Close();
         }
     }

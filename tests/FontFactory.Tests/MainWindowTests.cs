@@ -165,6 +165,7 @@ public class MainWindowTests
         var ff = App.OpenTestFont();
         App.Click(ff.editMenu, "editFont");
         var dialog = App.Opened<FontPropertiesDialog>();
+        Assert.False(ff.fileOpenItem.Enabled || ff.fileSaveItem.Enabled || ff.fileCloseItem.Enabled);
         Assert.Equal(1, App.Field<ComboBox>(dialog, "widthTypeField").SelectedIndex);
         Assert.Equal(1638, App.Field<NumericUpDown>(dialog, "descentField").Value);
 
@@ -176,10 +177,13 @@ public class MainWindowTests
             new double[] { ff.theFont.Descent, ff.theFont.XHeight, ff.theFont.LineSpacing, ff.theFont.CharacterSpacing });
 
         // Side bearings of 500: each character starts at 500 and is 1000 wider than its strokes.
+        // The blank, with no strokes, keeps its width.
+        int blank = ff.theFont.Characters[4].Width;
         App.Field<NumericUpDown>(dialog, "sideBearingField").Value = 500;
         Assert.Equal("M500,1638 D2957,8191 D5414,1638 M1728,4914 D4186,4914", App.Points(App.Strokes(0)));
         Assert.Equal(5914, ff.theFont.Characters[0].Width);
         Assert.Equal(1000, ff.theFont.Characters[1].Width);
+        Assert.Equal(blank, ff.theFont.Characters[4].Width);
 
         // Fixed width: just wide enough for the widest character, then the width field sets it.
         App.Field<ComboBox>(dialog, "widthTypeField").SelectedIndex = 0;
@@ -189,6 +193,41 @@ public class MainWindowTests
         Assert.Equal(6000, ff.theFont.Width);
         App.Field<Button>(dialog, "OKButton").PerformClick();
         Assert.True(dialog.IsDisposed);
+        Assert.True(ff.fileOpenItem.Enabled && ff.fileCloseItem.Enabled);
+    }
+
+    [Fact]
+    public void EditFontOKTransformsEveryCharacterUnlessTheFieldsAreAtTheirStarts()
+    {
+        Func<NXFont, string> strokesAndWidths = font => string.Join(" ", font.Characters.Select(c => App.Points(c.Strokes) + " " + c.Width));
+        var ff = App.OpenTestFont();
+        string before = strokesAndWidths(ff.theFont);
+        App.Click(ff.editMenu, "editFont");
+        App.Field<Button>(App.Opened<FontPropertiesDialog>(), "OKButton").PerformClick();
+        Assert.Equal(before, strokesAndWidths(ff.theFont));
+
+        // Slant 10: each x moves by tan(10 degrees) times its height above the character's foot.
+        NXFont entered = ff.theFont;
+        App.Click(ff.editMenu, "editFont");
+        App.Field<NumericUpDown>(App.Opened<FontPropertiesDialog>(), "slantField").Value = 10;
+        App.Field<Button>(App.Opened<FontPropertiesDialog>(), "OKButton").PerformClick();
+        for (int i = 0; i < 4; i++)
+        {
+            Stroke[] old = entered.Characters[i].Strokes, slanted = ff.theFont.Characters[i].Strokes;
+            int foot = old.Min(s => s.endY);
+            for (int j = 0; j < old.Length; j++)
+            {
+                Assert.InRange(slanted[j].endX - old[j].endX - Math.Tan(Math.PI / 18) * (old[j].endY - foot), -1, 1);
+                Assert.Equal(old[j].endY, slanted[j].endY);
+            }
+        }
+
+        // Scale X 0.5 halves each width.
+        entered = ff.theFont;
+        App.Click(ff.editMenu, "editFont");
+        App.Field<NumericUpDown>(App.Opened<FontPropertiesDialog>(), "scaleXField").Value = 0.5m;
+        App.Field<Button>(App.Opened<FontPropertiesDialog>(), "OKButton").PerformClick();
+        Assert.Equal(entered.Characters.Select(c => c.Width / 2), ff.theFont.Characters.Select(c => c.Width));
     }
 
     [Fact]
@@ -224,6 +263,10 @@ public class MainWindowTests
         App.Field<Button>(dialog, "deleteButton").PerformClick();
         Assert.Equal(5, App.Strokes(0).Length);
         Assert.Equal(4, index.Value);
+        // Deleting a middle stroke shows the stroke that takes its place.
+        index.Value = 2;
+        App.Field<Button>(dialog, "deleteButton").PerformClick();
+        Assert.Equal(new decimal[] { 3890, 3276 }, new decimal[] { x.Value, y.Value });
 
         App.Field<Button>(dialog, "cancelButton").PerformClick();
         Assert.Equal(before, App.Points(App.Strokes(0)));
