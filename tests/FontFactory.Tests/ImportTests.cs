@@ -50,6 +50,18 @@ public class ImportTests
     }
 
     [Fact]
+    public void EuropeanImportsBasicLatinThenLatin1()
+    {
+        var form = OpenImport();
+        App.Field<ComboBox>(form, "rangeBox").SelectedIndex = 1;
+        Assert.False(App.Field<TextBox>(form, "fromBox").Enabled);
+        Assert.Empty(App.Messages(() => App.Field<Button>(form, "OKButton").PerformClick()));
+        NXCharacter[] characters = App.Window.theFont.Characters;
+        Assert.Equal(191, characters.Length);
+        Assert.Equal(new[] { 0x20, 0xA0 }, new[] { characters[0].Unicode, characters[95].Unicode });
+    }
+
+    [Fact]
     public void EachImportedOutlineEndsWhereItStarts()
     {
         NXFont font = Import();
