@@ -213,7 +213,7 @@ namespace FontFactory
         }
 
         /// <summary>
-        /// From and To are read only with From/To chosen.
+        /// From and To are used, and enabled, only while From/To is chosen.
         /// </summary>
         private void rangeBox_SelectedIndexChanged(object sender, EventArgs e)
         {
