@@ -14,13 +14,12 @@ namespace FontFactory
         //-----  Operations for dealing with overall files  -----//
 
         //  Open an NX font file
-        public static void FileOpen()
+        public static void FileOpen(string path)
         {
             FontFactory myFontFactory = MainProgram.myFontFactory;
 
-            string path = GetPathName();
-            // GetPathName returns "" when the dialog is cancelled, so the font that is already
-            // open stays untouched.
+            // File > Open passes GetPathName's result, which is "" when the dialog is cancelled,
+            // so the font that is already open stays untouched.
             if (path == "") { return; }
             // The extension match is exact. Only ".fnt" and ".fnx" load a font; any other
             // extension leaves theFont as it was.

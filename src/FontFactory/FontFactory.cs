@@ -160,6 +160,7 @@ namespace FontFactory
             this.bigPane.Size = new System.Drawing.Size(486, 460);
             this.bigPane.TabIndex = 0;
             this.bigPane.DragDrop += new System.Windows.Forms.DragEventHandler(this.bigPane_DragDrop);
+            this.bigPane.DragEnter += new System.Windows.Forms.DragEventHandler(this.bigPane_DragEnter);
             this.bigPane.Paint += new System.Windows.Forms.PaintEventHandler(this.panel_Paint);
             this.bigPane.MouseLeave += new System.EventHandler(this.bigPane_MouseLeave);
             this.bigPane.MouseMove += new System.Windows.Forms.MouseEventHandler(this.bigPane_MouseMove);
@@ -665,7 +666,7 @@ namespace FontFactory
         // File operations
         private void fileOpen_Click(object sender, System.EventArgs e)
         {
-            FileOperations.FileOpen();
+            FileOperations.FileOpen(FileOperations.GetPathName());
         }
 
         private void fileSave_Click(object sender, System.EventArgs e)
@@ -816,7 +817,15 @@ namespace FontFactory
 
         private void bigPane_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            string path = (string)e.Data.GetData("string");
+            string path = ((string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop))[0];
+            FileOperations.FileOpen(path);
+        }
+
+        // A file is taken only when File > Open could run, so not while a dialog edits the font.
+        private void bigPane_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+        {
+            bool file = e.Data.GetDataPresent(System.Windows.Forms.DataFormats.FileDrop);
+            e.Effect = (file && fileOpenItem.Enabled) ? System.Windows.Forms.DragDropEffects.Copy : System.Windows.Forms.DragDropEffects.None;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FontFactory;
 using Xunit;
@@ -401,6 +402,35 @@ public class MainWindowTests
         ff.bigPane.Refresh();
         ff.characterInfo.Refresh();
         Assert.Contains("Character Number:     1\nCHAR field:           A", ff.characterInfo.Text);
+    }
+
+    [Fact]
+    public void AFontFileDroppedOnThePaneOpensUnlessADialogIsEditingTheFont()
+    {
+        var ff = App.OpenTestFont();
+        ff.CharacterIndex = 4;
+        string text = File.ReadAllText(ff.theSavePath);
+        string path = App.CopyOf("Dropped.fnt", text.Substring(0, text.IndexOf("CHAR, 'I'")) + "$,\n");
+        Func<DragDropEffects> drop = () =>
+        {
+            var e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+            foreach (string raise in new[] { "OnDragEnter", "OnDragDrop" })
+            {
+                if (raise == "OnDragDrop" && e.Effect == DragDropEffects.None) { break; }
+                typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ff.bigPane, new object[] { e });
+            }
+            return e.Effect;
+        };
+
+        App.Click(ff.editMenu, "editFont");
+        Assert.Equal(DragDropEffects.None, drop());
+        Assert.Equal(5, ff.theFont.Characters.Length);
+        App.Opened<FontPropertiesDialog>().Close();
+
+        Assert.Equal(DragDropEffects.Copy, drop());
+        Assert.Equal("FontFactory -- " + path, ff.Text);
+        Assert.Equal(new[] { "A" }, ff.theFont.Characters.Select(c => c.fntCharString));
+        Assert.Equal(0, ff.CharacterIndex);
     }
 
     [Fact]
