@@ -411,14 +411,14 @@ public class MainWindowTests
         ff.CharacterIndex = 4;
         string text = File.ReadAllText(ff.theSavePath);
         string path = App.CopyOf("Dropped.fnt", text.Substring(0, text.IndexOf("CHAR, 'I'")) + "$,\n");
+        Action<string, DragEventArgs> raise = (name, e) =>
+            typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ff.bigPane, new object[] { e });
         Func<DragDropEffects> drop = () =>
         {
             var e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
-            foreach (string raise in new[] { "OnDragEnter", "OnDragDrop" })
-            {
-                if (raise == "OnDragDrop" && e.Effect == DragDropEffects.None) { break; }
-                typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ff.bigPane, new object[] { e });
-            }
+            raise("OnDragEnter", e);
+            // As Windows Forms does, DragDrop follows only an accepted DragEnter.
+            if (e.Effect != DragDropEffects.None) { raise("OnDragDrop", e); }
             return e.Effect;
         };
 
