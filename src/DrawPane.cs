@@ -29,6 +29,8 @@ class DrawPane
         if (font == null)
         {
             g.DrawString("No font loaded", textFont, textBrush, 30, 200);
+            textFont.Dispose();
+            textBrush.Dispose();
             return;
         }
 
@@ -39,8 +41,12 @@ class DrawPane
         if (numStrokes < 1)
         {
             g.DrawString("Blank character", textFont, textBrush, 30, 200);
+            textFont.Dispose();
+            textBrush.Dispose();
             return;
         }
+        textFont.Dispose();
+        textBrush.Dispose();
         DrawGrid(font, index); // must be drawn first, because other things scoot up if grid is drawn later
 
         int prevX, prevY; // endpoint of previous stroke
@@ -108,12 +114,12 @@ class DrawPane
 
         // 0.2 Trace the current stroke
 
-        if (FontFactory.UIControl.UIState == FontFactory.UIState.EditingStrokes)
+        if (FontFactory.UIControl.UIState == FontFactory.UIState.EditingStrokes && numStrokes > 1)
         {
             int pt = fontFactory.strokeIndex;
             // Clamped to 1 so stroke[pt - 1] exists; at index 0 the segment from stroke 0 to
-            // stroke 1 is traced instead. This needs at least two strokes and strokeIndex below
-            // numStrokes.
+            // stroke 1 is traced instead. A single stroke has no segment to trace, and strokeIndex
+            // must lie below numStrokes.
             if (pt < 1)
             {
                 pt = 1;
@@ -128,9 +134,12 @@ class DrawPane
 
         // 1. Draw movement lines, if they are checked
 
+        prevX = stroke[0].endX;
+        prevY = stroke[0].endY;
         for (int i = 1; i < numStrokes; i++)
         {
-            // The loop starts at 1, so stroke 0 never gets a move line.
+            // The loop starts at 1, so stroke 0 never gets a move line and stroke 1's starts at
+            // stroke 0's endpoint.
             Stroke str = stroke[i];
             x1 = str.endX;
             y1 = str.endY;
@@ -248,6 +257,8 @@ class DrawPane
         Graphics g = MainProgram.myFontFactory.bigPane.CreateGraphics();
         g.SmoothingMode = SmoothingMode.AntiAlias;
         g.DrawLine(linePen, p0, p1);
+        g.Dispose();
+        linePen.Dispose();
 
     }
 
@@ -272,6 +283,9 @@ class DrawPane
         g.FillEllipse(brush, d0 - r, d1 - r, 2 * r, 2 * r);
         Pen pen = new Pen(Color.Black, 1.0f);
         g.DrawEllipse(pen, d0 - r, d1 - r, 2 * r, 2 * r);
+        g.Dispose();
+        brush.Dispose();
+        pen.Dispose();
 
 	}
 
@@ -291,6 +305,8 @@ class DrawPane
         g.SmoothingMode = SmoothingMode.AntiAlias;
 		Pen pen = new Pen(color, 2.0f);
 		g.DrawEllipse(pen, d0-r, d1-r, 2*r, 2*r);
+		g.Dispose();
+		pen.Dispose();
 
 	}
 

@@ -342,7 +342,7 @@ public class NXCharacter
         //  This allows a modification later for UNIX and Linux with Mono
         string line = "\n";
 
-        string name = NXFont.GetPostScriptName(character.fntCharString);
+        string name = (character == null) ? null : NXFont.GetPostScriptName(character.fntCharString);
         // A character with no PostScript name produces no text and is left out of CharProcs.
         if (character != null && name != null)
         {
@@ -384,7 +384,7 @@ public class NXCharacter
         //  used for formatting contour point data lines
         string sp = " ";
 
-        string name = NXFont.GetPostScriptName(character.fntCharString);
+        string name = (character == null) ? null : NXFont.GetPostScriptName(character.fntCharString);
         if (character != null && name != null)
         {
             sb.Append("StartChar: " + name + line);

@@ -476,9 +476,9 @@ public class NXFont
         font.Shift1 = System.Convert.ToInt32(tokens[5]);
         font.Shift2 = System.Convert.ToInt32(tokens[6]);
         font.Shift3 = System.Convert.ToInt32(tokens[7]);
-        font.LineSpacing = System.Convert.ToDouble(tokens[8]);
-        font.CharacterSpacing = System.Convert.ToDouble(tokens[9]);
-        font.GridSize = System.Convert.ToDouble(tokens[10]);
+        font.LineSpacing = System.Convert.ToDouble(tokens[8], System.Globalization.CultureInfo.InvariantCulture);
+        font.CharacterSpacing = System.Convert.ToDouble(tokens[9], System.Globalization.CultureInfo.InvariantCulture);
+        font.GridSize = System.Convert.ToDouble(tokens[10], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     // The purpose of this method is to ensure that numbers

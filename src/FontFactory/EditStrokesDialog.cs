@@ -416,13 +416,15 @@ namespace FontFactory
             NXCharacter enterChar = mff.theFont.Characters[charIndex];
             enterCharacter = NXCharacter.Copy(enterChar);
 
-            // Maximum is set before Value because NumericUpDown rejects a Value above Maximum, so
-            // the character needs at least two strokes for the start index of 1.
+            // Maximum is set before Value because NumericUpDown rejects a Value above Maximum.
+            // The main window opens this dialog only on a character with strokes.
             strokeIndexUpDown.Maximum = enterChar.Strokes.Length-1;
-            // Selection starts at 1 because stroke 0 has no previous endpoint, and Insert reads
-            // the stroke before the selected one.
-            int startIndex = 1;
+            // Selection starts at 1 because stroke 0 has no previous endpoint, or at 0 when it is
+            // the only stroke. Value stays 0 then and raises no ValueChanged, so the pane's index
+            // is set here.
+            int startIndex = Math.Min(1, enterChar.Strokes.Length - 1);
             strokeIndexUpDown.Value = startIndex;
+            mff.strokeIndex = startIndex;
 
             Stroke.StrokeType type = enterChar.Strokes[startIndex].Type;
             int typeIndex = 0;
@@ -572,7 +574,7 @@ namespace FontFactory
         /// <summary>
         /// Restores only the endpoint, not the type, and looks it up by position in the copy, so
         /// after an insert or delete the index refers to whatever stroke held that position on
-        /// load.
+        /// load. A position past the copy's strokes, reached after an insert, is left as it is.
         /// </summary>
         private void ResetButton_Click(object sender, EventArgs e)
         {
@@ -580,6 +582,7 @@ namespace FontFactory
 
             int charIndex = mff.CharacterIndex;
             int strokeIndex = (int)strokeIndexUpDown.Value;
+            if (strokeIndex >= enterCharacter.Strokes.Length) { return; }
 
             int newX = enterCharacter.Strokes[strokeIndex].endX;
             int newY = enterCharacter.Strokes[strokeIndex].endY;
@@ -633,6 +636,8 @@ namespace FontFactory
             int strokeIndex = (int)strokeIndexUpDown.Value;
 
             NXCharacter enterChar = mff.theFont.Characters[charIndex];
+            // The last stroke stays, so that there is always a stroke to select.
+            if (enterChar.Strokes.Length < 2) { return; }
             enterChar.Strokes = this.DeleteStroke(enterChar.Strokes, strokeIndex);
             // Deleting the last stroke lowers Maximum below Value and the control pulls Value
             // down; either way the fields are reloaded from the stroke now at the index.
@@ -645,7 +650,8 @@ namespace FontFactory
 
         /// <summary>
         /// Inserts a copy of the selected stroke just before it, with its type and role, at the
-        /// midpoint of the previous and selected endpoints. The selected index must be at least 1.
+        /// midpoint of the previous and selected endpoints. Stroke 0 has no previous stroke, so its
+        /// copy lies on its own endpoint.
         /// </summary>
         private void insertButton_Click(object sender, EventArgs e)
         {
@@ -655,8 +661,8 @@ namespace FontFactory
             NXCharacter enterChar = mff.theFont.Characters[charIndex];
             Stroke[] enterStrokes = enterChar.Strokes;
 
-            double prevX = enterStrokes[strokeIndex - 1].endX;
-            double prevY =enterStrokes[strokeIndex - 1].endY;
+            double prevX = enterStrokes[Math.Max(strokeIndex - 1, 0)].endX;
+            double prevY =enterStrokes[Math.Max(strokeIndex - 1, 0)].endY;
             double nextX = enterStrokes[strokeIndex].endX;
             double nextY = enterStrokes[strokeIndex].endY;
 

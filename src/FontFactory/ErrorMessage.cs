@@ -40,6 +40,13 @@ namespace FontFactory
                 str1 = str1 + str2 + str3 + str4 + str5;
             }
 
+            if (code == ErrorMessage.ErrorCode.UgfontcFailed)
+            {
+                str1 = "Sorry. Conversion using ugfontc failed.\n";
+                str2 = "ugfontc ran but wrote no output file.\n";
+                str1 = str1 + str2;
+            }
+
             if (code == ErrorMessage.ErrorCode.CharacterTooLarge)
             {
                 str1 = "Sorry. A problem arose because some characters in your\n";

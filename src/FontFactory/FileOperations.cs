@@ -21,9 +21,10 @@ namespace FontFactory
             // File > Open passes GetPathName's result, which is "" when the dialog is cancelled,
             // so the font that is already open stays untouched.
             if (path == "") { return; }
-            // The extension match is exact. Only ".fnt" and ".fnx" load a font; any other
-            // extension leaves theFont as it was.
-            string extension = System.IO.Path.GetExtension(path);
+            // The extension is matched in lower case. Only ".fnt" and ".fnx" load a font; any other
+            // file leaves the open font, its path and the title as they were.
+            string extension = System.IO.Path.GetExtension(path).ToLowerInvariant();
+            if (extension != ".fnt" && extension != ".fnx") { return; }
 
             //  Create a new NX font if the existing file is an fnt file
             if (extension == ".fnt")
@@ -55,6 +56,9 @@ namespace FontFactory
                 {
                     ErrorMessage.ErrorCode ec = ErrorMessage.ErrorCode.UgfontcNotFound;
                     ErrorMessage.Show("Unable to Open File", ec);
+                    System.IO.File.SetAttributes(tempFnxPath, System.IO.FileAttributes.Normal);
+                    System.IO.File.Delete(tempFnxPath);
+                    if (tempFntPath != "") { System.IO.File.Delete(tempFntPath); }
                     return;
                 }
                 // File.Copy carries over the source attributes, and File.Delete throws on a
@@ -149,7 +153,7 @@ namespace FontFactory
                     // follow the new extension, and after a .pt3 or .sfd export they prompt again.
                     myFontFactory.Text = "FontFactory -- " + path;
                     myFontFactory.theSavePath = path;
-                    string extension = System.IO.Path.GetExtension(path);
+                    string extension = System.IO.Path.GetExtension(path).ToLowerInvariant();
                     if (extension == ".fnt") { SaveAsFnt(path, myFontFactory.theFont); }
                     if (extension == ".fnx") { SaveAsFnx(path, myFontFactory.theFont); }
                     if (extension == ".pt3") { SaveAsType3(path, myFontFactory.theFont); }
@@ -246,7 +250,8 @@ namespace FontFactory
         {
             //  This get a link to the program running within this program
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-            startInfo.FileName = "ugfontc.exe";
+            // The compiler in the font folder of the installation root, as for compiling.
+            startInfo.FileName = GetNxFontFolderPath() + "ugfontc.exe";
             startInfo.CreateNoWindow = true;
             startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             startInfo.UseShellExecute = false;
@@ -445,6 +450,13 @@ namespace FontFactory
                 return;
             }
             System.IO.File.Delete(tempFntPath);
+            // The compiler can run and still write nothing.
+            if (!System.IO.File.Exists(tempFnxPath))
+            {
+                ErrorMessage.ErrorCode ec = ErrorMessage.ErrorCode.UgfontcFailed;
+                ErrorMessage.Show("Unable to Save File", ec);
+                return;
+            }
             bool exists = System.IO.File.Exists(path);
             bool readOnly = false;
             if (exists)

@@ -132,8 +132,14 @@ namespace FontFactory
       UIControl.UIState = UIState.EditingFont;
     }
 
+    /// <summary>
+    /// The close box counts as Cancel: the fields go back to the settings committed by OK, and
+    /// their handlers put the fonts back with them. After OK this changes nothing.
+    /// </summary>
     private void FillDialog_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
     {
+      this.fillPitchUpDown.Value = globalPitch;
+      this.fillCheckBox.Checked = globalFilled;
       UIControl.UIState = UIState.FileIsOpen;
     }
 

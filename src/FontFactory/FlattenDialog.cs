@@ -53,6 +53,7 @@ namespace FontFactory
             this.applyButton.TabIndex = 13;
             this.applyButton.Text = "Apply";
             this.applyButton.UseVisualStyleBackColor = true;
+            this.applyButton.Click += new System.EventHandler(this.applyButton_Click);
             // 
             // cancelButton
             // 
@@ -141,6 +142,15 @@ namespace FontFactory
         private void OKButton_Click(object sender, EventArgs e)
         {
             Close();
+            globalFlatness = flatnessUpDown.Value;
+        }
+
+        /// <summary>
+        /// The outlines already follow the field, so Apply keeps the chord height as OK does, and
+        /// a later Cancel comes back to it.
+        /// </summary>
+        private void applyButton_Click(object sender, EventArgs e)
+        {
             globalFlatness = flatnessUpDown.Value;
         }
 

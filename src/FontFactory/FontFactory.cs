@@ -999,6 +999,8 @@ namespace FontFactory
 
         private void editStrokes_Click(object sender, System.EventArgs e)
         {
+            // A blank character has no stroke to edit.
+            if (theFont.Characters[CharacterIndex].Strokes.Length == 0) { return; }
             EditStrokesDialog EditStrokesDialog = new EditStrokesDialog();
             EditStrokesDialog.Left = MainProgram.myFontFactory.Left + 10;
             EditStrokesDialog.Top = MainProgram.myFontFactory.Top - 10;

@@ -211,6 +211,8 @@ namespace FontFactory
       // GetPathStrings() returns Item1 -- the MoveTo point
       // and a list of LineTo point Locations (PointF's).
 	  OpenTypeFont.PathString[] pathStrings = OpenTypeFont.GetPathStrings(gfxPath);
+	  gfxPath.Dispose();
+	  matrix.Dispose();
 	  // Instantiate the (List of) strokes to be returned
       List<Stroke> strokeList = new List<Stroke>();
       // Point for passing through the X-Y mapping

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using FontFactory;
@@ -6,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Opening and saving .fnx through the font compiler, the stand-in stubs/ugfonts/ugfontc.exe
-/// that the test command puts on PATH and under UGII_ROOT_DIR.
+/// that the test command puts under UGII_ROOT_DIR.
 /// </summary>
 public class FnxTests
 {
@@ -28,23 +29,35 @@ public class FnxTests
     }
 
     [Fact]
-    public void WithoutTheCompilerOpeningAnFnxReportsItAndKeepsTheOpenFont()
+    public void AMissingOrFailingCompilerIsReportedAndChangesNothing()
     {
         var ff = App.OpenTestFont();
         NXFont open = ff.theFont;
         string path = Path.Combine(App.NewFolder(), "Saved.fnx");
         App.Answer(path, () => ff.fileSaveAsItem.PerformClick());
 
-        string searchPath = Environment.GetEnvironmentVariable("PATH");
-        Environment.SetEnvironmentVariable("PATH", string.Join(":", searchPath.Split(':').Where(p => !p.Contains("ugfonts"))));
+        string root = Environment.GetEnvironmentVariable("UGII_ROOT_DIR");
+        string elsewhere = App.NewFolder() + "/";
+        Environment.SetEnvironmentVariable("UGII_ROOT_DIR", elsewhere);
         try
         {
             var messages = App.Answer(path, () => ff.fileOpenItem.PerformClick());
             Assert.Single(messages);
-            Assert.StartsWith("Sorry. Conversion using ugfontc failed.", messages[0]);
+            Assert.StartsWith("Sorry. Conversion using ugfontc failed.\nThis is probably", messages[0]);
+            Assert.Same(open, ff.theFont);
+
+            // A compiler that runs and writes nothing
+            string compiler = elsewhere + "ugfonts/ugfontc.exe";
+            Directory.CreateDirectory(elsewhere + "ugfonts");
+            File.WriteAllText(compiler, "#!/bin/sh\nexit 1\n");
+            Process.Start("chmod", "+x " + compiler).WaitForExit();
+            string unwritten = Path.Combine(App.NewFolder(), "Unwritten.fnx");
+            messages = App.Answer(unwritten, () => ff.fileSaveAsItem.PerformClick());
+            Assert.Single(messages);
+            Assert.StartsWith("Sorry. Conversion using ugfontc failed.\nugfontc ran", messages[0]);
+            Assert.False(File.Exists(unwritten));
         }
-        finally { Environment.SetEnvironmentVariable("PATH", searchPath); }
-        Assert.Same(open, ff.theFont);
+        finally { Environment.SetEnvironmentVariable("UGII_ROOT_DIR", root); }
     }
 
     [Fact]

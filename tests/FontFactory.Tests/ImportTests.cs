@@ -91,6 +91,15 @@ public class ImportTests
         Assert.True(font.Characters.Sum(c => c.Strokes.Length) < strokes);
         App.Field<Button>(dialog, "cancelButton").PerformClick();
         Assert.Equal(strokes, font.Characters.Sum(c => c.Strokes.Length));
+
+        // Apply keeps the chord height, so Cancel goes back to it.
+        App.Window.specialFlatten.PerformClick();
+        dialog = App.Opened<FlattenDialog>();
+        App.Field<NumericUpDown>(dialog, "flatnessUpDown").Value = 5;
+        App.Field<Button>(dialog, "applyButton").PerformClick();
+        App.Field<Button>(dialog, "cancelButton").PerformClick();
+        Assert.True(font.Characters.Sum(c => c.Strokes.Length) < strokes);
+        FlattenDialog.globalFlatness = 1;
     }
 
     [Fact]

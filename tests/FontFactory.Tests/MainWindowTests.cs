@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using FontFactory;
 using Xunit;
@@ -30,7 +32,12 @@ public class MainWindowTests
     [Fact]
     public void OpenReadsTheFntAndUpgradesItTo8191()
     {
-        var ff = App.OpenTestFont();
+        // A culture with a decimal comma reads the header's periods all the same.
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        FontFactory.FontFactory ff;
+        try { ff = App.OpenTestFont(); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
         NXFont font = ff.theFont;
         Assert.Equal(new double[] { 8191, 1638, 4914, 2, 0.5, 0.2, 0.05 },
             new double[] { font.TotalHeight, font.Descent, font.XHeight, font.WidthType, font.LineSpacing, font.CharacterSpacing, font.GridSize });
@@ -46,6 +53,20 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void OpenTakesAnUpperCaseExtensionAndLeavesTheOpenFontForAnyOtherFile()
+    {
+        var ff = App.Start();
+        string upper = App.CopyOf("UPPER.FNT");
+        Assert.Empty(App.Answer(upper, () => ff.fileOpenItem.PerformClick()));
+        Assert.Equal(5, ff.theFont.Characters.Length);
+
+        NXFont open = ff.theFont;
+        App.Answer(App.CopyOf("Notes.txt"), () => ff.fileOpenItem.PerformClick());
+        Assert.Same(open, ff.theFont);
+        Assert.Equal(new[] { "FontFactory -- " + upper, upper }, new[] { ff.Text, ff.theSavePath });
+    }
+
+    [Fact]
     public void SaveAndSaveAsWriteAnFntThatParsesBackToTheFont()
     {
         var ff = App.OpenTestFont();
@@ -58,6 +79,10 @@ public class MainWindowTests
         Assert.Equal(saveAsPath, ff.theSavePath);
         Assert.Equal("FontFactory -- " + saveAsPath, ff.Text);
         AssertSameFont(ff.theFont, NXFont.BuildNXFont(saveAsPath));
+
+        string upper = Path.Combine(App.NewFolder(), "UPPER.FNT");
+        App.Answer(upper, () => ff.fileSaveAsItem.PerformClick());
+        AssertSameFont(ff.theFont, NXFont.BuildNXFont(upper));
     }
 
     /// <summary>
@@ -276,6 +301,39 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void EditCharacterStrokesWorksOnACharacterOfOneStrokeAndKeepsIt()
+    {
+        var ff = App.OpenTestFont();
+        ff.CharacterIndex = 4;
+        App.Click(ff.editMenu, "editStrokes");
+        Assert.Empty(Application.OpenForms.OfType<EditStrokesDialog>());
+        Assert.Equal(UIState.FileIsOpen, UIControl.UIState);
+        ff.CharacterIndex = 0;
+        App.Click(ff.editMenu, "editStrokes");
+        App.Opened<EditStrokesDialog>().Close();
+
+        ff.CharacterIndex = 1;
+        ff.theFont.Characters[1].Strokes = App.Strokes(1).Take(1).ToArray();
+        App.Click(ff.editMenu, "editStrokes");
+        var dialog = App.Opened<EditStrokesDialog>();
+        var index = App.Field<NumericUpDown>(dialog, "strokeIndexUpDown");
+        Assert.Equal(0, index.Value);
+        DrawPane.DrawCharacter(ff.theFont, 1, ff.bigPane.CreateGraphics());
+        App.Field<Button>(dialog, "deleteButton").PerformClick();
+        Assert.Equal("M1638,1638", App.Points(App.Strokes(1)));
+
+        // Stroke 0 has no stroke before it, so its copy goes on its own endpoint.
+        App.Field<Button>(dialog, "insertButton").PerformClick();
+        Assert.Equal("M1638,1638 M1638,1638", App.Points(App.Strokes(1)));
+        // The stroke at 1 has no stroke at that place on entry to go back to.
+        index.Value = 1;
+        App.Field<NumericUpDown>(dialog, "strokeXUpDown").Value = 2000;
+        App.Field<Button>(dialog, "ResetButton").PerformClick();
+        Assert.Equal("M1638,1638 M2000,1638", App.Points(App.Strokes(1)));
+        dialog.Close();
+    }
+
+    [Fact]
     public void FillCharactersAddsFillStrokesAtThePitchUntilCancel()
     {
         var ff = App.OpenTestFont();
@@ -302,6 +360,13 @@ public class MainWindowTests
         App.Field<Button>(dialog, "cancelButton").PerformClick();
         Assert.Equal(5, App.Strokes(2).Length);
         Assert.True(ff.specialMenu.Enabled);
+
+        // The close box is Cancel too.
+        ff.specialFill.PerformClick();
+        App.Field<CheckBox>(App.Opened<FillDialog>(), "fillCheckBox").Checked = true;
+        App.Opened<FillDialog>().Close();
+        Assert.Equal(5, App.Strokes(2).Length);
+        Assert.False(ff.fillCheckBox.Checked);
     }
 
     [Fact]
