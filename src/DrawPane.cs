@@ -211,8 +211,8 @@ class DrawPane
     {
         // The metrics come from theFont, the loaded font. The font argument only supplies
         // WidthType and the character width.
-        int jDescent = MainProgram.myFontFactory.theFont.Descent;
-        int jTotalHeight = MainProgram.myFontFactory.theFont.TotalHeight;
+        int descent = MainProgram.myFontFactory.theFont.Descent;
+        int totalHeight = MainProgram.myFontFactory.theFont.TotalHeight;
         int w = MainProgram.myFontFactory.theFont.Width;
         // WidthType 1 uses the font-wide width for the box; any other value uses the character's
         // own width.
@@ -221,14 +221,14 @@ class DrawPane
             w = font.Characters[characterIndex].Width;
         }
 
-        Color cyan = Color.LightGray;
+        Color gridColor = Color.LightGray;
 
         // draw the lines of the character box
-        DrawFontLine(0, 0, w, 0, cyan, 1);  // baseline
-        DrawFontLine(0, 0, 0, jTotalHeight, cyan, 1);
-        DrawFontLine(w, 0, w, jTotalHeight, cyan, 1);
-        DrawFontLine(0, jTotalHeight, w, jTotalHeight, cyan, 1);
-        DrawFontLine(0, jDescent, w, jDescent, cyan, 1);
+        DrawFontLine(0, 0, w, 0, gridColor, 1);  // baseline
+        DrawFontLine(0, 0, 0, totalHeight, gridColor, 1);
+        DrawFontLine(w, 0, w, totalHeight, gridColor, 1);
+        DrawFontLine(0, totalHeight, w, totalHeight, gridColor, 1);
+        DrawFontLine(0, descent, w, descent, gridColor, 1);
 
         // draw the origin point
         DrawFontDot(0, 0, 4, Color.Green);

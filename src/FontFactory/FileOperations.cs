@@ -423,9 +423,9 @@ namespace FontFactory
 
         public static void SaveAsFnx(string path, NXFont font)
         {
-            int lineSpace = Info.MaxStrokes();
+            int maxStrokes = Info.MaxStrokes();
             // Refuses when Info.MaxStrokes() exceeds 511, before any temporary file exists.
-            if (lineSpace > 511)
+            if (maxStrokes > 511)
             {
                 ErrorMessage.ErrorCode ec = ErrorMessage.ErrorCode.CharacterTooLarge;
                 ErrorMessage.Show("Unable To Save File", ec);

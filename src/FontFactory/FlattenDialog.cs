@@ -172,11 +172,11 @@ namespace FontFactory
             // if the mode is filled, update the filled font as well
             if (FillDialog.globalFilled)
             {
-                // The bitmaps are cleared and refilled from the new strokes. This replaces
+                // The fill strokes are cleared and refilled from the new strokes. This replaces
                 // mff.theFont, so the local font variable no longer refers to the current font.
                 NXFont tmp = Fill.UnFillFont(font);
-                int widthType = (int)FillDialog.globalPitch;
-                mff.theFont = Fill.FillFont(tmp, widthType);
+                int pitch = (int)FillDialog.globalPitch;
+                mff.theFont = Fill.FillFont(tmp, pitch);
             }
 
             // update the panes

@@ -91,7 +91,7 @@ namespace FontFactory
       float descent = fMets.Descent;
       // The following is inefficient; the compiler would probably
       // calculate this correctly, but I want to show what I mean.
-      float pctRad = 8191f/(descent+capHeight);
+      float unitsToNX = 8191f/(descent+capHeight);
       // We will use the general format as there will be
       // only one character to render.
       PointF p0 = new PointF(0f,0f);
@@ -119,11 +119,11 @@ namespace FontFactory
         // Generate the width of this character. 
         // OpenType fonts vector the characters in units of
         // value 1/72 inch.
-        float wdPoints = FontMetrics.GetStringWidth(str,winFont);
+        float wdUnits = FontMetrics.GetStringWidth(str,winFont);
         float pointScale = FontMetrics.GetUnitsToPoints(winFont);
-        float wdInches = wdPoints * pointScale;
+        float wdPoints = wdUnits * pointScale;
         float nxScale = NXFont.PathToNXStrokeScale();
-        float width = wdInches * nxScale;
+        float width = wdPoints * nxScale;
         // The clamp keeps blank or zero-width glyphs at a positive width of at least 1.
         newChar.Width = Math.Max((int)width,1);
         // Generate the character Unicode and
@@ -142,7 +142,7 @@ namespace FontFactory
        	  newChar.fntCharString = "U+"+newChar.Unicode.ToString();
         }
         // Update the progress bar
-        pgsForm.k = i;
+        pgsForm.characterNumber = i;
         // Invalidate followed by Update repaints at once. This loop holds the UI thread, so no
         // queued paint would run until it ends.
         pgsForm.Invalidate(); // Make sure the sections are counted correctly
@@ -161,9 +161,9 @@ namespace FontFactory
       // width font in a few lines.
       newFont.Width = 6000;
       // Nominally the font descent value ...
-      newFont.Descent = (int)(pctRad*descent);
+      newFont.Descent = (int)(unitsToNX*descent);
       // ... and the font x height
-      newFont.XHeight = (int)(0.6*pctRad*capHeight);
+      newFont.XHeight = (int)(0.6*unitsToNX*capHeight);
       // These are default values, but we will test for a fixed
       // character width later.
       newFont.WidthType = 2;
@@ -208,7 +208,7 @@ namespace FontFactory
 	  // a collection of line segments, for processing
 	  // after all Beziers.
 	  gfxPath.Flatten(matrix,flatness);
-      // GetPathStrings() returns Item1 -- the MoveTo point
+      // GetPathStrings() returns the MoveTo point
       // and a list of LineTo point Locations (PointF's).
 	  OpenTypeFont.PathString[] pathStrings = OpenTypeFont.GetPathStrings(gfxPath);
 	  gfxPath.Dispose();

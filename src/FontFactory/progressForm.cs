@@ -87,21 +87,21 @@ namespace FontFactory
 		#endregion
 
 		/// <summary>
-		/// Paint copies k into the progress bar, so k must stay between the bar's Minimum and
-		/// Maximum (0 and 100 unless the caller changes them), or setting Value throws.
+		/// Paint copies characterNumber into the progress bar, so it must stay between the bar's
+		/// Minimum and Maximum (0 and 100 unless the caller changes them), or setting Value throws.
 		/// </summary>
-		public int k; // character number
+		public int characterNumber;
 		public String fontName;
 
 		/// <summary>
 		/// Label and bar change only on repaint, so callers must invalidate or refresh the form
-		/// after changing k.
+		/// after changing characterNumber.
 		/// </summary>
 		private void ProgressForm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 	 	{
 			// update the display
-			label1.Text = "Converting " + fontName + ". Character number " + k;
-			conversionProgressBar.Value = k;
+			label1.Text = "Converting " + fontName + ". Character number " + characterNumber;
+			conversionProgressBar.Value = characterNumber;
 		}
 	}
 }
