@@ -10,7 +10,7 @@ namespace FontFactory
         private Button applyButton;
         private Button cancelButton;
         private NumericUpDown flatnessUpDown;
-        private Label SlantLabel;
+        private Label flatnessLabel;
         /// <summary>
         /// This is static so the chord height carries over between dialog instances. The default of
         /// 1.0 lies within the 0.5 to 5 range.
@@ -31,7 +31,7 @@ namespace FontFactory
             this.applyButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.flatnessUpDown = new System.Windows.Forms.NumericUpDown();
-            this.SlantLabel = new System.Windows.Forms.Label();
+            this.flatnessLabel = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.flatnessUpDown)).BeginInit();
             this.SuspendLayout();
             // 
@@ -95,14 +95,14 @@ namespace FontFactory
             65536});
             this.flatnessUpDown.ValueChanged += new System.EventHandler(this.flatnessUpDown_ValueChanged);
             // 
-            // SlantLabel
+            // flatnessLabel
             // 
-            this.SlantLabel.AutoSize = true;
-            this.SlantLabel.Location = new System.Drawing.Point(11, 14);
-            this.SlantLabel.Name = "SlantLabel";
-            this.SlantLabel.Size = new System.Drawing.Size(165, 13);
-            this.SlantLabel.TabIndex = 10;
-            this.SlantLabel.Text = "Chord height (between 0.5 and 5)";
+            this.flatnessLabel.AutoSize = true;
+            this.flatnessLabel.Location = new System.Drawing.Point(11, 14);
+            this.flatnessLabel.Name = "flatnessLabel";
+            this.flatnessLabel.Size = new System.Drawing.Size(165, 13);
+            this.flatnessLabel.TabIndex = 10;
+            this.flatnessLabel.Text = "Chord height (between 0.5 and 5)";
             // 
             // FlattenDialog
             // 
@@ -113,7 +113,7 @@ namespace FontFactory
             this.Controls.Add(this.applyButton);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.flatnessUpDown);
-            this.Controls.Add(this.SlantLabel);
+            this.Controls.Add(this.flatnessLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

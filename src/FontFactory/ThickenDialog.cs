@@ -21,7 +21,7 @@ namespace FontFactory
     private System.Windows.Forms.Button applyButton;
     private System.Windows.Forms.Button cancelButton;
     private System.Windows.Forms.NumericUpDown thickenUpDown;
-    private System.Windows.Forms.Label SlantLabel;
+    private System.Windows.Forms.Label thicknessLabel;
 
     // Constructor
     public ThickenDialog()
@@ -127,7 +127,7 @@ namespace FontFactory
       this.applyButton = new System.Windows.Forms.Button();
       this.cancelButton = new System.Windows.Forms.Button();
       this.thickenUpDown = new System.Windows.Forms.NumericUpDown();
-      this.SlantLabel = new System.Windows.Forms.Label();
+      this.thicknessLabel = new System.Windows.Forms.Label();
       ((System.ComponentModel.ISupportInitialize)(this.thickenUpDown)).BeginInit();
       this.SuspendLayout();
       // 
@@ -169,14 +169,14 @@ namespace FontFactory
       this.thickenUpDown.TabIndex = 11;
       this.thickenUpDown.ValueChanged += new System.EventHandler(this.thickenUpDown_ValueChanged);
       // 
-      // SlantLabel
+      // thicknessLabel
       // 
-      this.SlantLabel.AutoSize = true;
-      this.SlantLabel.Location = new System.Drawing.Point(12, 13);
-      this.SlantLabel.Name = "SlantLabel";
-      this.SlantLabel.Size = new System.Drawing.Size(161, 13);
-      this.SlantLabel.TabIndex = 10;
-      this.SlantLabel.Text = "Stroke Thickness (from 0 to 100)";
+      this.thicknessLabel.AutoSize = true;
+      this.thicknessLabel.Location = new System.Drawing.Point(12, 13);
+      this.thicknessLabel.Name = "thicknessLabel";
+      this.thicknessLabel.Size = new System.Drawing.Size(161, 13);
+      this.thicknessLabel.TabIndex = 10;
+      this.thicknessLabel.Text = "Stroke Thickness (from 0 to 100)";
       // 
       // ThickenDialog
       // 
@@ -187,7 +187,7 @@ namespace FontFactory
       this.Controls.Add(this.applyButton);
       this.Controls.Add(this.cancelButton);
       this.Controls.Add(this.thickenUpDown);
-      this.Controls.Add(this.SlantLabel);
+      this.Controls.Add(this.thicknessLabel);
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
       this.MaximizeBox = false;
       this.MinimizeBox = false;
