@@ -424,8 +424,8 @@ namespace FontFactory
         public static void SaveAsFnx(string path, NXFont font)
         {
             int maxStrokes = Info.MaxStrokes();
-            // Refuses when Info.MaxStrokes() exceeds 511, before any temporary file exists.
-            if (maxStrokes > 511)
+            // Refuses when Info.MaxStrokes() exceeds the limit, before any temporary file exists.
+            if (maxStrokes > Info.strokeLimit)
             {
                 ErrorMessage.ErrorCode ec = ErrorMessage.ErrorCode.CharacterTooLarge;
                 ErrorMessage.Show("Unable To Save File", ec);

@@ -12,7 +12,7 @@ namespace FontFactory
         /// <summary>
         /// ugfontc takes at most this many strokes in a character.
         /// </summary>
-        private const int strokeLimit = 511;
+        public const int strokeLimit = 511;
 
         //  The largest stroke count of any character
         public static int MaxStrokes()
