@@ -101,7 +101,7 @@ public class Fill
         List<int> ys = new List<int>();
 
         int length = character.Strokes.Length;
-        double x1, y1, x2, y2, dx, dy, newY, cross;
+        double x1, y1, x2, y2, dx, dy, newY;
         Stroke thisStroke, lastStroke;
         // Each stroke is the segment from the previous endpoint to its own, so stroke 0 starts
         // none.

@@ -172,7 +172,7 @@ public class NXCharacter
         //  Is a single character
         if (numChars == 1)
         {
-            character.Unicode = (int)fntCharField[0];
+            character.Unicode = fntCharField[0];
         }
         //  Is a newline, tab or space, currently there's no way to determine
         //  if a space in fnt file is actually a space or a tab character
@@ -354,7 +354,7 @@ public class NXCharacter
             // and CharacterSpacing 0.2 give 16 + 4 = 20, times 50 = 1000.
             double re_normalize = 1000.0 / H;
             double extraSpacing = font.CharacterSpacing * H;
-            double totalCharacterWidth = (double)character.Width + extraSpacing;
+            double totalCharacterWidth = character.Width + extraSpacing;
             int theWidth = (int)(totalCharacterWidth * re_normalize);
             // Sets the advance width and a bounding box of 0 0 1000 1000 for each glyph.
             sb.Append(" { " + theWidth + " 0 0 0 1000 1000 setcachedevice");
@@ -396,7 +396,7 @@ public class NXCharacter
             double H = font.TotalHeight;
             double re_normalize = 1000.0 / H;
             double extraSpacing = font.CharacterSpacing * H;
-            double totalCharacterWidth = (double)character.Width + extraSpacing;
+            double totalCharacterWidth = character.Width + extraSpacing;
             int theWidth = (int)(totalCharacterWidth * re_normalize);
             sb.Append("Width: " + theWidth + line);
             sb.Append("Fore" + line);

@@ -100,7 +100,7 @@ public class NXFont
         }
 
         char C = fntCharString[0];
-        int c = (int)C;
+        int c = C;
 
         // Capital letters
         if (c > 64 && c < 91)

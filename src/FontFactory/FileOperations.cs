@@ -76,7 +76,7 @@ namespace FontFactory
             // in the format it was opened from.
             myFontFactory.theSavePath = path;
 
-            myFontFactory.Text = "FontFactory -- " + @path;
+            myFontFactory.Text = "FontFactory -- " + path;
 
             // This runs before the baseFont copy, so baseFont reflects whatever this step changes.
             Transform.UpgradeResolution();
@@ -274,9 +274,6 @@ namespace FontFactory
         //  Convert an fnt file to an fnx file
         public static string ConvertFntToFnx(string fntPathName)
         {
-            FontFactory myFontFactory = MainProgram.myFontFactory;
-            NXFont font = myFontFactory.theFont;
-
             //  This get a link to the program running within this program
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             string NxRootFolderPath = GetNxRootFolderPath();

@@ -1010,7 +1010,6 @@ namespace FontFactory
         // Window shortcuts
         private void FontFactory_KeyPress(object sender, KeyPressEventArgs e)
         {
-            char key = e.KeyChar;
         }
     }
 }

@@ -129,7 +129,7 @@ namespace FontFactory
         // Generate the character Unicode and
         // use it to determine the text name
         // alternative will be an NX code, attached below
-        int uni = (int)str[0];
+        int uni = str[0];
         newChar.Unicode = uni;
         // Printable ASCII is named by the character itself. Any other code gets "U+" plus its
         // decimal value, so 233 becomes "U+233".
@@ -302,17 +302,17 @@ namespace FontFactory
 	  FontStyle fontStyle = theFont.Style;
 	  // Metrics are read from theTrueTypeFont on every call, so it must still be the font the path
 	  // came from.
-	  float emSize = (float)theFont.SizeInPoints;
-	  float EmHeight = (float)fontFamily.GetEmHeight(fontStyle);
+	  float emSize = theFont.SizeInPoints;
+	  float EmHeight = fontFamily.GetEmHeight(fontStyle);
 	  // Ratio for converting units y to points
 	  float yScl = emSize/EmHeight;
       // Obtain the Windows OTF metrics, including units:points factor
       // CapHeight here returns the OTF signed CapHeight
       FontMetrics fMets = FontMetrics.GetFontMetrics(theFont);
       // Y values in OTF font coordinates
-      float ascent  = (float)(fMets.Ascent);
-      float descent = (float)(fMets.Descent);
-      float capHeight = (float)(fMets.CapHeight);
+      float ascent  = fMets.Ascent;
+      float descent = fMets.Descent;
+      float capHeight = fMets.CapHeight;
       // Convert from Y units to point distances
       float ascPt = ascent*yScl;
       float dscPt = descent*yScl;
@@ -360,7 +360,7 @@ namespace FontFactory
                       segment.sp1};
       // n must be at least 1, because n = 0 makes deltaT infinite. With n = 3, t takes the values
       // 0, 1/3, 2/3 and 1.
-      double deltaT = 1.0/(float)(n);
+      double deltaT = 1.0/n;
       // Run t from from 0 to 1 in the specified steps
       for (int i=0;i<=n;i++)
       {
