@@ -252,17 +252,17 @@ public class NXFont
         float csharpEmSize = XFont.SizeInPoints;
 
         float EmHeight = csharpFontFamily.GetEmHeight(csharpFontStyle);
-        float pixPerEmUnit = (csharpEmSize / EmHeight);
+        float pointsPerEmUnit = (csharpEmSize / EmHeight);
 
         FontMetrics fontMetrics = FontMetrics.GetFontMetrics(XFont);
         float Descent = fontMetrics.Descent;
         float CapHeight = fontMetrics.CapHeight;
 
-        float descentPix = Descent * pixPerEmUnit;
-        float capHeightPix = CapHeight * pixPerEmUnit;
+        float descentPoints = Descent * pointsPerEmUnit;
+        float capHeightPoints = CapHeight * pointsPerEmUnit;
 
         float nxGridHeight = 8191;
-        float s = nxGridHeight / (descentPix + capHeightPix);
+        float s = nxGridHeight / (descentPoints + capHeightPoints);
 
         return s;
     }

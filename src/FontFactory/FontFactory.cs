@@ -873,17 +873,17 @@ namespace FontFactory
         private void editClear_Click(object sender, System.EventArgs e)
         {
             int index = CharacterIndex;
-            NXCharacter[] B = theFont.Characters;
+            NXCharacter[] chars = theFont.Characters;
             // Builds a new array rather than editing in place. Only theFont receives it.
-            NXCharacter[] NewB = DeleteCharacter(B, index);
-            theFont.Characters = NewB;
+            NXCharacter[] newChars = DeleteCharacter(chars, index);
+            theFont.Characters = newChars;
             // The trackbar range shrinks by one along with the character array.
             characterScroll.Maximum--;
             // Pulls the index back onto the last remaining character when the removed one was at
             // the end.
-            if (CharacterIndex > NewB.Length - 1)
+            if (CharacterIndex > newChars.Length - 1)
             {
-                CharacterIndex = NewB.Length - 1;
+                CharacterIndex = newChars.Length - 1;
             }
             fontInfo.Invalidate();
             characterInfo.Invalidate();
