@@ -276,10 +276,9 @@ namespace FontFactory
         {
             //  This get a link to the program running within this program
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-            string NxRootFolderPath = GetNxRootFolderPath();
-            startInfo.WorkingDirectory = NxRootFolderPath;
+            startInfo.WorkingDirectory = GetNxRootFolderPath();
             // A full path under the font folder of the installation root.
-            startInfo.FileName = NxRootFolderPath + "ugfonts\\ugfontc.exe";
+            startInfo.FileName = GetNxFontFolderPath() + "ugfontc.exe";
             startInfo.CreateNoWindow = true;
             startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             startInfo.UseShellExecute = false;
